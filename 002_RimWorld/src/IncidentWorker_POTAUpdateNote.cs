@@ -1,0 +1,21 @@
+using Verse;
+using Verse.AI.Group;
+using Verse.AI;
+
+namespace RimWorld
+{
+    /// <summary>
+    /// Always returns true, so the storyteller treats this note as fired.
+    /// </summary>
+    public class IncidentWorker_POTAUpdateNote : IncidentWorker
+    {
+        protected override bool TryExecuteWorker(IncidentParms parms)
+        {
+            // The map is cast but never used; the letter goes to the global stack.
+            Map map = (Map) parms.target;
+            Find.LetterStack.ReceiveLetter("LetterLabelPOTAUpdate".Translate(), "POTAUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
+            Find.TickManager.slower.SignalForceNormalSpeedShort();
+            return true;
+        }
+    }
+}
