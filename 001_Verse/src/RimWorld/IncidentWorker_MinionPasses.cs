@@ -6,7 +6,7 @@ namespace RimWorld
 {
     public class IncidentWorker_MinionPasses : IncidentWorker
     {
-        public override bool TryExecute(IncidentParms parms)
+        protected override bool TryExecuteWorker(IncidentParms parms)
         {
             Map map = (Map)parms.target;
             IntVec3 intVec;
@@ -45,7 +45,7 @@ namespace RimWorld
             }
             string label = human.label;
             // The letter targets the last pawn spawned; the loop always runs at least once.
-            Find.LetterStack.ReceiveLetter("LetterLabelMinionPasses".Translate(label).CapitalizeFirst(), "LetterMinionPasses".Translate(label), LetterType.Good, pawn, null);
+            Find.LetterStack.ReceiveLetter("LetterLabelMinionPasses".Translate(label).CapitalizeFirst(), "LetterMinionPasses".Translate(label), LetterDefOf.PositiveEvent, pawn, null);
             return true;
         }
     }
