@@ -138,11 +138,11 @@ namespace Verse
 										{
 											Thing thing3 = list[l];
 											// Anything that blocks planting is removed first:
-											// buildings get a cut job, haulable items are carried
+											// plants get a cut job, haulable items are carried
 											// aside; otherwise nothing can be done.
 											if (thing3.def.BlockPlanting)
 											{
-												if (thing3.def.category == ThingCategory.Building)
+												if (thing3.def.category == ThingCategory.Plant)
 												{
 													if (!thing3.IsForbidden(pawn))
 													{
