@@ -1,5 +1,4 @@
 // Stand-in for the host game's API (namespace Verse): defs, things, pawns and think nodes.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using RimWorld;
