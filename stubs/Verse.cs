@@ -101,7 +101,7 @@ namespace Verse
 		public static Building GetEdifice(this IntVec3 c, Map map) => c.GetFirstBuilding(map);
 		public static Pawn GetFirstPawn(this IntVec3 c, Map map) => c.GetThingList(map).OfType<Pawn>().FirstOrDefault();
 		public static IPlantToGrowSettable GetPlantToGrowSettable(this IntVec3 c, Map map) => map.zoneManager.AllZones.OfType<Zone_Growing>().FirstOrDefault(z => z.cells.Contains(c));
-		public static Region GetRegion(this Thing t, RegionType type) => t.Map != null && t.Map.Passable(t.Position) ? new Region(t.Map.ConnectedCells(t.Position)) : null;
+		public static Region GetRegion(this Thing t, RegionType type) => t.Map?.ConnectedCells(t.Position) is { Count: > 0 } cells ? new Region(cells) : null;
 	}
 
 	public static class GenSpawn
