@@ -151,7 +151,7 @@ namespace RimWorld
 	public static class DesignationDefOf
 	{
 		public static DesignationDef CutPlant = new() { defName = "CutPlant" }, Flick = new() { defName = "Flick" }, HarvestPlant = new() { defName = "HarvestPlant" },
-			RearmTrap = new() { defName = "RearmTrap" }, Tame = new() { defName = "Tame" };
+			RearmTrap = new() { defName = "RearmTrap" }, Tame = new() { defName = "Tame" }, Mine = new() { defName = "Mine" };
 	}
 
 	public static class LetterDefOf

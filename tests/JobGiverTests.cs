@@ -52,7 +52,7 @@ public class JobGiverTests
 	[Fact] public void BeatFire() => AssertJob(new JobGiver_BeatFire(), JobDefOf.BeatFire, Place(ThingDefOf.Fire));
 	[Fact] public void CutPlant() => AssertJob(new JobGiver_CutPlant(), JobDefOf.CutPlant, Designate(Place(Grass), DesignationDefOf.CutPlant));
 	[Fact] public void Flick() => AssertJob(new JobGiver_Flick(), JobDefOf.Flick, Designate(Place(Switch), DesignationDefOf.Flick));
-	[Fact] public void Mine() => AssertJob(new JobGiver_Mine(), JobDefOf.Mine, Place(Granite, 0, 0));
+	[Fact] public void Mine() => AssertJob(new JobGiver_Mine(), JobDefOf.Mine, Designate(Place(Granite, 0, 0), DesignationDefOf.Mine));
 	[Fact] public void PlantGrower() => AssertJob(new JobGiver_PlantGrower(), JobDefOf.CutPlant, Crop(Grass, PlantLifeStage.Growing));
 	[Fact] public void PlantHarvest() => AssertJob(new JobGiver_PlantHarvest(), JobDefOf.Harvest, Crop(Corn, PlantLifeStage.Mature));
 	[Fact] public void RearmTrap() => AssertJob(new JobGiver_RearmTrap(), JobDefOf.RearmTrap, Designate(Place(Trap), DesignationDefOf.RearmTrap));
@@ -86,7 +86,7 @@ public class JobGiverTests
 	[Fact]
 	public void TargetReservedByAnotherPawnIsSkipped()
 	{
-		map.reservations[Place(Granite, 0, 0)] = Spawn(Human, 4, 4);
+		map.reservations[Designate(Place(Granite, 0, 0), DesignationDefOf.Mine)] = Spawn(Human, 4, 4);
 		Assert.Null(new JobGiver_Mine().TryIssueJob(pawn));
 	}
 
@@ -97,12 +97,13 @@ public class JobGiverTests
 		Designate(Place(Grass, 1, 1), DesignationDefOf.HarvestPlant);
 		Assert.Null(new JobGiver_Flick().TryIssueJob(pawn));
 		Assert.Null(new JobGiver_CutPlant().TryIssueJob(pawn));
+		Assert.Null(new JobGiver_Mine().TryIssueJob(pawn));
 	}
 
 	[Fact]
 	public void CollapsedRocksAreNotMined()
 	{
-		Place(ThingDefOf.CollapsedRocks, 0, 0);
+		Designate(Place(ThingDefOf.CollapsedRocks, 0, 0), DesignationDefOf.Mine);
 		Assert.Null(new JobGiver_Mine().TryIssueJob(pawn));
 	}
 

@@ -29,14 +29,14 @@ namespace Verse
 					Plant plant = c.GetPlant(pawn.Map);
 					List<Designation> list = pawn.Map.designationManager.AllDesignationsOn(plant);
 					// Only the first designation on the plant is checked; if it is not a
-					// reservable cut, the search stops with null.
+					// reservable cut, the search moves on.
 					foreach (Designation current in list)
 					{
 						if (current.def == DesignationDefOf.CutPlant && pawn.CanReserve(plant, 1, -1, null, false))
 						{
 							return new Job(JobDefOf.CutPlant, plant);
 						}
-						return null;
+						break;
 					}
 					j++;
 				}

@@ -28,16 +28,15 @@ namespace Verse
 					IntVec3 c = loc + GenAdj.CardinalDirections[j];
 					Thing firstBuilding = c.GetFirstBuilding(pawn.Map);
 					List<Designation> list = pawn.Map.designationManager.AllDesignationsOn(firstBuilding);
-					// The loop body always returns on the first designation, so only the first
-					// designation on a building is checked; if it is not a reservable flick, the
-					// whole search stops with null.
+					// Only the first designation on a building is checked; if it is not a
+					// reservable flick, the search moves on.
 					foreach (Designation current in list)
 					{
 						if (current.def == DesignationDefOf.Flick && pawn.CanReserve(firstBuilding, 1, -1, null, false))
 						{
 							return new Job(JobDefOf.Flick, firstBuilding);
 						}
-						return null;
+						break;
 					}
 					j++;
 				}

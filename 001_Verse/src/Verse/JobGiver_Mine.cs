@@ -5,8 +5,8 @@ using Verse.AI;
 namespace Verse
 {
 	/// <summary>
-	/// Gives a mine job for any edifice next to a random cell of the pawn's region, except
-	/// collapsed rocks; no mine designation is required.
+	/// Gives a mine job for an edifice with a mine designation next to a random cell of the
+	/// pawn's region, except collapsed rocks.
 	/// </summary>
 	public class JobGiver_Mine : ThinkNode_JobGiver
 	{
@@ -26,9 +26,7 @@ namespace Verse
 				{
 					IntVec3 c = loc + GenAdj.CardinalDirections[j];
 					Building edifice = c.GetEdifice(pawn.Map);
-					// Any building counts here, so walls and other constructions are also targets
-					// when reservable.
-					if (edifice != null && edifice.def != ThingDefOf.CollapsedRocks)
+					if (edifice != null && edifice.def != ThingDefOf.CollapsedRocks && pawn.Map.designationManager.AllDesignationsOn(edifice).Exists(d => d.def == DesignationDefOf.Mine))
 					{
 						if (pawn.CanReserve(edifice, 1, -1, null, false))
 						{
