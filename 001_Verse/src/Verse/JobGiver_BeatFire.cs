@@ -15,8 +15,7 @@ namespace Verse
 			Region region = pawn.GetRegion(RegionType.Set_Passable);
 			if (region == null)
 			{
-				Job result = null;
-				return result;
+				return null;
 			}
 			// Makes at most 40 random tries of 4 neighbours each; returns null if none holds fire,
 			// even when one exists.

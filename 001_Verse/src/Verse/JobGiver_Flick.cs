@@ -16,8 +16,7 @@ namespace Verse
 			Region region = pawn.GetRegion(RegionType.Set_Passable);
 			if (region == null)
 			{
-				Job result = null;
-				return result;
+				return null;
 			}
 			for (int i = 0; i < 40; i++)
 			{

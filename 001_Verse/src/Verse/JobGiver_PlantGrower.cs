@@ -18,11 +18,9 @@ namespace Verse
 		public static ThingDef CalculateWantedPlantDef(IntVec3 c, Map map)
 		{
 			IPlantToGrowSettable plantToGrowSettable = c.GetPlantToGrowSettable(map);
-			ThingDef result;
 			if (plantToGrowSettable == null)
 			{
-				result = null;
-				return result;
+				return null;
 			}
 			return plantToGrowSettable.GetPlantDefToGrow();
 		}

@@ -14,11 +14,9 @@ namespace Verse
 		public static ThingDef CalculateWantedPlantDef(IntVec3 c, Map map)
 		{
 			IPlantToGrowSettable plantToGrowSettable = c.GetPlantToGrowSettable(map);
-			ThingDef result;
 			if (plantToGrowSettable == null)
 			{
-				result = null;
-				return result;
+				return null;
 			}
 			return plantToGrowSettable.GetPlantDefToGrow();
 		}
@@ -70,8 +68,7 @@ namespace Verse
 										if (thingDef2 == null)
 										{
 											Log.Message("wantedplantdef2 null" + thingDef2);
-											result = null;
-											return result;
+											return null;
 										}
 									}
 									List<Thing> thingList = loc.GetThingList(pawn.Map);
@@ -83,16 +80,14 @@ namespace Verse
 										if (thing.def == thingDef)
 										{
 											Log.Message(thingDef + "existed");
-											result = null;
-											return result;
+											return null;
 										}
 										// An own-faction blueprint or frame means something is
 										// planned on this cell; sowing would conflict with it.
 										if ((thing is Blueprint || thing is Frame) && thing.Faction == pawn.Faction)
 										{
 											Log.Message("blueprint frame null");
-											result = null;
-											return result;
+											return null;
 										}
 									}
 									Plant plant = loc.GetPlant(pawn.Map);
@@ -103,12 +98,10 @@ namespace Verse
 										if (!pawn.CanReserve(plant, 1, -1, null, false) || plant.IsForbidden(pawn))
 										{
 											Log.Message("cannot reserve plant to cut" + plant);
-											result = null;
-											return result;
+											return null;
 										}
 										Log.Message("cut plant" + plant);
-										result = new Job(JobDefOf.CutPlant, plant);
-										return result;
+										return new Job(JobDefOf.CutPlant, plant);
 									}
 									else
 									{
@@ -126,12 +119,10 @@ namespace Verse
 												if (plantToGrowSettable == null || plantToGrowSettable.GetPlantDefToGrow() != plant2.def)
 												{
 													Log.Message("cut plant plant2" + plant2);
-													result = new Job(JobDefOf.CutPlant, plant2);
-													return result;
+													return new Job(JobDefOf.CutPlant, plant2);
 												}
 											}
-											result = null;
-											return result;
+											return null;
 										}
 										List<Thing> list = loc.GetThingList(pawn.Map);
 										for (int l = 0; l < list.Count; l++)
@@ -147,22 +138,18 @@ namespace Verse
 													if (!thing3.IsForbidden(pawn))
 													{
 														Log.Message("cut plant thing3" + l);
-														result = new Job(JobDefOf.CutPlant, thing3);
-														return result;
+														return new Job(JobDefOf.CutPlant, thing3);
 													}
-													result = null;
-													return result;
+													return null;
 												}
 												else
 												{
 													if (thing3.def.EverHaulable)
 													{
 														Log.Message("haul" + l);
-														result = HaulAIUtility.HaulAsideJobFor(pawn, thing3);
-														return result;
+														return HaulAIUtility.HaulAsideJobFor(pawn, thing3);
 													}
-													result = null;
-													return result;
+													return null;
 												}
 											}
 										}

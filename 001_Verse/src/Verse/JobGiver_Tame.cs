@@ -16,8 +16,7 @@ namespace Verse
 			Region region = pawn.GetRegion(RegionType.Set_Passable);
 			if (region == null)
 			{
-				Job result = null;
-				return result;
+				return null;
 			}
 			// Up to 100 random tries of 4 neighbours each; any designation on that pawn is
 			// scanned, not just the first.

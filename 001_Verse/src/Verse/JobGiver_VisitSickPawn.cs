@@ -15,8 +15,7 @@ namespace Verse
 			Region region = pawn.GetRegion(RegionType.Set_Passable);
 			if (region == null)
 			{
-				Job result = null;
-				return result;
+				return null;
 			}
 			// Up to 100 random tries of 4 neighbours each; the first acceptable pawn is taken.
 			for (int i = 0; i < 100; i++)
