@@ -10,7 +10,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            Map map = (Map) parms.target;
             // Both keys must exist in the language files, or raw key text appears.
             Find.LetterStack.ReceiveLetter("LetterLabelMinionUpdate".Translate(), "MinionUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             Find.TickManager.slower.SignalForceNormalSpeedShort();

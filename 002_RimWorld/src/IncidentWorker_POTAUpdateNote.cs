@@ -10,8 +10,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            // The map is cast but never used; the letter goes to the global stack.
-            Map map = (Map) parms.target;
             Find.LetterStack.ReceiveLetter("LetterLabelPOTAUpdate".Translate(), "POTAUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             Find.TickManager.slower.SignalForceNormalSpeedShort();
             return true;

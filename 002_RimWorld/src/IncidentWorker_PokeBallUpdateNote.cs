@@ -11,7 +11,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            Map map = (Map) parms.target;
             // Both keys must exist in the language files, or the letter shows the raw key text.
             Find.LetterStack.ReceiveLetter("LetterLabelPokeBallUpdate".Translate(), "PokeBallUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             // Drops the game from fast-forward to normal speed briefly, so the letter is noticed.

@@ -10,7 +10,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            Map map = (Map) parms.target;
             // Label and body keys must exist in the language files, or raw key text appears.
             Find.LetterStack.ReceiveLetter("LetterLabelRimSlaveUpdate".Translate(), "RimSlaveUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             Find.TickManager.slower.SignalForceNormalSpeedShort();

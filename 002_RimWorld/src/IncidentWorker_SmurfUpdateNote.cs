@@ -10,7 +10,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            Map map = (Map) parms.target;
             Find.LetterStack.ReceiveLetter("LetterLabelSmurfUpdate".Translate(), "SmurfUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             // Short speed signal: normal speed returns briefly, then the player's speed choice
             // resumes.

@@ -10,7 +10,6 @@ namespace RimWorld
     {
         protected override bool TryExecuteWorker(IncidentParms parms)
         {
-            Map map = (Map) parms.target;
             Find.LetterStack.ReceiveLetter("LetterLabelTradingEconomyUpdate".Translate(), "TradingEconomyUpdate".Translate(), LetterDefOf.PositiveEvent, (string) null);
             // Drops any fast-forward to normal speed briefly so the player notices the letter.
             Find.TickManager.slower.SignalForceNormalSpeedShort();
